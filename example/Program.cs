@@ -60,7 +60,6 @@ public static class Program
             case "key" when Enum.TryParse(word, out KeyCode key):
                 Input.held.Add(key);
                 Step(null);
-                Input.held.Remove(key);
                 break;
             case "axis" when (word == "Vertical" || word == "Horizontal") && float.TryParse(words.ElementAtOrDefault(2), out float axis)
                 && float.TryParse(words.ElementAtOrDefault(3), out float seconds):
@@ -117,11 +116,14 @@ public static class Program
     }
 
     /// <summary>
-    /// A frame; when it loads a scene, the new scene's first frame runs too, as the player sees it.
+    /// A frame, after which held keys go up; when it loads a scene, the new scene's first frame runs
+    /// too, as the player sees it.
     /// </summary>
     static void Step(Action input)
     {
-        if (Engine.Frame(input))
+        bool loaded = Engine.Frame(input);
+        Input.held.Clear();
+        if (loaded)
             Engine.Frame(null);
     }
 
