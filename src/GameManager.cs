@@ -23,8 +23,8 @@ public class GameManager : MonoBehaviour
         cooldown = false;
         score = 0;
         // The best score is kept per tower size under "highscore" plus moduleCount, for example
-        // "highscore3".
-        highscore = PlayerPrefs.GetInt("highscore"+ levelGeneration.moduleCount,0);
+        // "highscore3". The saved size is read here, as LevelGeneration may not have started yet.
+        highscore = PlayerPrefs.GetInt("highscore"+ PlayerPrefs.GetInt("moduleCount",1),0);
         highScore.text = "最佳得分: " + highscore;
     }
 

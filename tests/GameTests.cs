@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Each test is a new run of the host, with the scenes that example/ builds and its typed commands.
@@ -81,6 +82,13 @@ public class GameTests
         Assert.Equal(10, PlayerPrefs.GetInt("highscore2"));
         Assert.Contains("text 最佳得分: 10\n", Run("wait 3"));
         Assert.Equal(0, PlayerPrefs.GetInt("highscore1"));
+        // A GameManager that starts before its LevelGeneration still reads the saved size's record.
+        GameManager early = new GameObject("Early").AddComponent<GameManager>();
+        early.levelGeneration = new GameObject("Unstarted") { prefab = true }.AddComponent<LevelGeneration>();
+        early.scoreText = new GameObject("Score").AddComponent<Text>();
+        early.highScore = new GameObject("Best").AddComponent<Text>();
+        Run("wait 0.02");
+        Assert.Equal("最佳得分: 10", early.highScore.text);
     }
 
     [Fact]
