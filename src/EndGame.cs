@@ -30,7 +30,7 @@ public class EndGame : MonoBehaviour
             defaultUI.SetActive(false);
             gameOverUI.SetActive(true);
             // Child index 1 of gameOverUI must carry a Text for the final score.
-            gameOverUI.transform.transform.GetChild(1).GetComponent<Text>().text = "分数: "+GameManager.score;
+            gameOverUI.transform.GetChild(1).GetComponent<Text>().text = "分数: "+GameManager.score;
             // This stops GameManager from writing further high scores.
             GameManager.instance.GameEnded();
             StartCoroutine(RestartScene());
